@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Closes a tab, asking first to save, discard or cancel when there are unsaved changes.
+/// </summary>
+public class TabDelete : MonoBehaviourCustom
+{
+    TabDataManager tabDataManager;
+    // Start is called before the first frame update
+    void Start()
+    {
+        tabDataManager = GetComponent<TabDataManager>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void Delete()
+    {
+        if (tabDataManager.saved)
+        {
+            tabDataManager.Destroy();
+        }
+        else
+        {
+            DataManager.confilmationWindowObj.SetActive(true);
+            // The mmsd check assigns the same map save action, so every file type saves through
+            // MindMapSave.
+            Action saveAction = () => { tabDataManager.window.transform.Find("Scroll View").Find("Viewport").Find("Scaler").Find("Content").GetComponent<MindMapSave>().Save(); };//ダミー
+            if (FileNameToExtension(tabDataManager.pathd.fileName) == "mmsd")
+            {
+                saveAction = () => { tabDataManager.window.transform.Find("Scroll View").Find("Viewport").Find("Scaler").Find("Content").GetComponent<MindMapSave>().Save(); };
+            }
+            // The dialog is filled one frame after it is turned on so its Start runs first.
+            StartCoroutine(DelayFlameEnd(() =>
+            {
+                DataManager.confilmationWindowObj.GetComponent<ConfilmationManager>().SetData3("変更は保存されていません。\n保存しますか？"
+                    , saveAction
+                , () => { tabDataManager.Destroy(); }
+                , () => { });
+            }));
+        }
+    }
+}

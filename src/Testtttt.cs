@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Windows.Forms;
+
+
+public class Testtttt : MonoBehaviour
+{
+    // Use this for initialization
+    public void Start()
+    {
+    }
+
+    // Update is called once per frame
+    public void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.O))
+        {
+            OpenExistFile();
+        }
+        if (Input.GetKeyDown(KeyCode.S))
+        {
+            OpenExistFileV2();
+        }
+    }
+    public void OpenExistFile()
+    {
+        OpenFileDialog OpenSavedDlg = new OpenFileDialog();
+        OpenSavedDlg.ShowDialog();
+        string muE = OpenSavedDlg.FileName;
+        // Cancelling the dialog leaves FileName empty, so nothing is logged.
+        if (string.IsNullOrEmpty(muE))
+        {
+            return;
+        }
+
+        // Splits on backslashes: the last piece is the file name and the rest, less one separator,
+        // is the folder. Example: "C:\a\b.txt" logs "C:\a" then "b.txt".
+        string[] muaaE = muE.Split('\\');
+        int me = muaaE[muaaE.Length - 1].Length;
+        Debug.Log(muE.Substring(0, muE.Length - me - 1));
+        Debug.Log(muaaE[muaaE.Length - 1]);
+    }
+    public void OpenExistFileV2()
+    {
+    }
+}
