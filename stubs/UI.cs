@@ -1,0 +1,260 @@
+// Stand-in for Unity's UI (UnityEngine.UI), its events and its event system: the controls keep
+// their state in serialised fields, so Instantiate copies them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+
+    public class Camera : Behaviour
+    {
+        public Color backgroundColor;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager { }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        internal readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (var l in listeners.ToList())
+            {
+                try
+                {
+                    l();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public TextGenerator cachedTextGenerator => new TextGenerator() { lineCount = (text ?? "").Split('\n').Length };
+    }
+
+    public class TextGenerator
+    {
+        public int lineCount;
+    }
+
+    public class InputField : MonoBehaviour
+    {
+        [SerializeField] string m_Text = "";
+        int caret;
+        public UnityEvent onValueChanged = new UnityEvent();
+        public UnityEvent onEndEdit = new UnityEvent();
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                value = value ?? "";
+                if (value == m_Text) return;
+                m_Text = value;
+                onValueChanged.Invoke();
+            }
+        }
+
+        public int caretPosition
+        {
+            get { return Math.Min(caret, m_Text.Length); }
+            set { caret = Math.Max(0, Math.Min(value, m_Text.Length)); }
+        }
+
+        public Text textComponent => new Text() { text = m_Text };
+    }
+
+    public class Toggle : MonoBehaviour
+    {
+        [SerializeField] bool m_IsOn;
+        public ToggleGroup group;
+        public UnityEvent onValueChanged = new UnityEvent();
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (value == m_IsOn) return;
+                m_IsOn = value;
+                if (value && group)
+                {
+                    foreach (var other in Engine.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Toggle>()).ToList())
+                        if (other != this && other.group == group) other.isOn = false;
+                }
+                onValueChanged.Invoke();
+            }
+        }
+    }
+
+    public class ToggleGroup : MonoBehaviour { }
+
+    public class Button : MonoBehaviour
+    {
+        public UnityEvent onClick = new UnityEvent();
+    }
+
+    public class Slider : MonoBehaviour
+    {
+        [SerializeField] float m_Value;
+        public float minValue;
+        public float maxValue = 1;
+        public UnityEvent onValueChanged = new UnityEvent();
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                value = Math.Max(minValue, Math.Min(maxValue, value));
+                if (value == m_Value) return;
+                m_Value = value;
+                onValueChanged.Invoke();
+            }
+        }
+    }
+
+    public class Dropdown : MonoBehaviour
+    {
+        [SerializeField] int m_Value;
+        public UnityEvent onValueChanged = new UnityEvent();
+
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                if (value == m_Value) return;
+                m_Value = value;
+                onValueChanged.Invoke();
+            }
+        }
+    }
+
+    public class ScrollRect : MonoBehaviour
+    {
+        public bool vertical = true;
+        public bool horizontal = true;
+        public float scrollSensitivity = 1;
+    }
+
+    public class CanvasScaler : MonoBehaviour
+    {
+        public float scaleFactor = 1;
+    }
+
+    public static class LayoutRebuilder
+    {
+        public static void MarkLayoutForRebuild(RectTransform rect) { }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerEnterHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+
+    public class PointerEventData
+    {
+        public Vector2 position;
+
+        public PointerEventData(EventSystem eventSystem) { }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    public class EventSystem : MonoBehaviour
+    {
+        public static EventSystem current;
+        public GameObject currentSelectedGameObject { get; private set; }
+        HashSet<GameObject> hovered = new HashSet<GameObject>();
+
+        void OnEnable()
+        {
+            current = this;
+        }
+
+        /// <summary>
+        /// Every enabled Graphic on an active object whose screen rectangle holds the point,
+        /// topmost first.
+        /// </summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> results)
+        {
+            results.AddRange(Engine.All().Where(g => g.activeInHierarchy
+                    && g.components.OfType<Graphic>().Any(x => x.enabled)
+                    && ((RectTransform)g.transform).Contains(eventData.position))
+                .Reverse().Select(g => new RaycastResult() { gameObject = g }));
+        }
+
+        /// <summary>
+        /// Selects go; an InputField selected before ends its edit.
+        /// </summary>
+        public void SetSelectedGameObject(GameObject go)
+        {
+            var before = currentSelectedGameObject;
+            currentSelectedGameObject = go;
+            if (before && before != go) before.GetComponent<InputField>()?.onEndEdit.Invoke();
+        }
+
+        internal void Hover()
+        {
+            var hits = new List<RaycastResult>();
+            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, hits);
+            var now = new HashSet<GameObject>();
+            for (Transform t = hits.Count > 0 ? hits[0].gameObject.transform : null; t != null; t = t.parent) now.Add(t.gameObject);
+            foreach (var g in hovered.Where(g => !now.Contains(g) && g).ToList())
+                foreach (var h in g.components.OfType<IPointerExitHandler>().ToList()) h.OnPointerExit(null);
+            foreach (var g in now.Where(g => !hovered.Contains(g)).ToList())
+                foreach (var h in g.components.OfType<IPointerEnterHandler>().ToList()) h.OnPointerEnter(null);
+            hovered = now;
+        }
+    }
+}
