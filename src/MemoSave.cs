@@ -55,8 +55,6 @@ public class MemoSave : MonoBehaviourCustom
                                     DataManager.confilmationWindowObj.GetComponent<ConfilmationManager>().SetData2("ファイルは既に存在します。\n上書きしますか？",()=>{
                                         SaveAt(tabDataManager.pathd);
                                     },()=>{
-                                        // Choosing not to overwrite hides this object.
-                                        gameObject.SetActive(false);
                                     });
                                 }));
                             }else{

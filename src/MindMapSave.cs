@@ -50,7 +50,6 @@ public class MindMapSave : MonoBehaviourCustom
                                     DataManager.confilmationWindowObj.GetComponent<ConfilmationManager>().SetData2("ファイルは既に存在します。\n上書きしますか？",()=>{
                                         SaveAt(tabDataManager.pathd);
                                     },()=>{
-                                        gameObject.SetActive(false);
                                     });
                                 }));
                             }else{

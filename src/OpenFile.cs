@@ -97,6 +97,7 @@ public class OpenFile : MonoBehaviourCustom {
     {
         TabDataManager tabDataManager = GetComponent<WindowDataManager>().tabDataManager;
 
+        tabDataManager.pathd = pathd;
         tabDataManager.saved = true;
         tabDataManager.tabTitle = pathd.fileName;
         transform.Find("InputField").gameObject.GetComponent<InputField>().text = System.IO.File.ReadAllText(pathd.path + "/" + pathd.fileName);

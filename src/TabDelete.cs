@@ -29,10 +29,10 @@ public class TabDelete : MonoBehaviourCustom
         else
         {
             DataManager.confilmationWindowObj.SetActive(true);
-            // The mmsd check assigns the same map save action, so every file type saves through
+            // A memo saves through its window's MemoSave; a map, named .mmsd or not yet saved, through
             // MindMapSave.
-            Action saveAction = () => { tabDataManager.window.transform.Find("Scroll View").Find("Viewport").Find("Scaler").Find("Content").GetComponent<MindMapSave>().Save(); };//ダミー
-            if (FileNameToExtension(tabDataManager.pathd.fileName) == "mmsd")
+            Action saveAction = () => { tabDataManager.window.GetComponent<MemoSave>().Save(); };
+            if (FileNameToExtension(tabDataManager.pathd.fileName) == "mmsd" || tabDataManager.window.GetComponent<MemoSave>() == null)
             {
                 saveAction = () => { tabDataManager.window.transform.Find("Scroll View").Find("Viewport").Find("Scaler").Find("Content").GetComponent<MindMapSave>().Save(); };
             }
