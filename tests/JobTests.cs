@@ -128,4 +128,118 @@ public class JobTests
         Assert.Equal(warning, Get<Image>(Content + "/#0/Reminder/Image").color);
         Assert.Equal(warning, Get<Text>(Content + "/#0/Reminder/Text").color);
     }
+
+    [Fact]
+    public void Job09_ReopenAndDragCard()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        Card("Left", 400, 300);
+        GameObject right = Card("Right", 700, 300);
+        Run(Centre(right), "press 0", "release 0", "press 0", "release 0", "frames 2");
+        Assert.True(Find("Canvas/EditorWindows/ElementEditor").activeSelf);
+        Assert.Equal("Right", Text(Editor + "/Title"));
+        Run("click Canvas/EditorWindows/ElementEditor/Form/Cancel", "frames 20");
+        Vector2 before = right.GetComponent<RectTransform>().anchoredPosition;
+        Run(Centre(right), "press 0", "mouse 1200 100", "release 0", "frames 2");
+        Assert.Equal((before + new Vector2(500, -200)).ToString(), right.GetComponent<RectTransform>().anchoredPosition.ToString());
+        Assert.Equal(new Vector2(1280 + 10, 620), Get<RectTransform>(Content).sizeDelta);
+    }
+
+    [Fact]
+    public void Job10_DeleteCardKeepsItInTrash()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        GameObject card = Card("Old", 400, 300);
+        Run(Centre(card), "press 0", "release 0", "press 0", "release 0", "frames 2", "click Canvas/EditorWindows/ElementEditor/Form/Delete", "frames 2");
+        Assert.Equal("本当に削除しますか？", Text(Dialog + "/Form/Text"));
+        Run("click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
+        Assert.Empty(Cards());
+        Assert.Equal("Old", Get<TrashData>(Map).trashElement.Single().title);
+    }
+
+    [Fact]
+    public void Job11_Links()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        GameObject a = Card("A", 400, 300);
+        GameObject b = Card("B", 900, 300);
+        for (int i = 0; i < 2; i++) Run(Centre(a), "press 1", "frames 2", Centre(b), "release 1", "frames 2");
+        LinkManager link = Get<LinkManager>(Content + "/#0");
+        Assert.Single(Find(Content).transform.Cast<Transform>(), t => t.tag == "Link");
+        Assert.Equal(new[] { a.GetComponent<RectTransform>(), b.GetComponent<RectTransform>() }, new[] { link.target1, link.target2 });
+        Run(Centre(b), "press 0", "mouse 1100 100", "release 0", "frames 2");
+        RectTransform linkRT = link.GetComponent<RectTransform>();
+        Assert.Equal((a.GetComponent<RectTransform>().anchoredPosition + b.GetComponent<RectTransform>().anchoredPosition + new Vector2(200, -100)) / 2, linkRT.anchoredPosition);
+        Vector3 middle = linkRT.position;
+        Run($"mouse {middle.x} {middle.y}", "key Delete", "frames 2");
+        Assert.False(link);
+        Run(Centre(a), "press 1", "frames 2", "mouse 700 150", "release 1", "frames 2");
+        Assert.Equal(3, Cards().Count);
+        Assert.True(Find("Canvas/EditorWindows/ElementEditor").activeSelf);
+        Run("click Canvas/EditorWindows/ElementEditor/Form/Cancel", "frames 3");
+        Assert.Equal(2, Cards().Count);
+        Assert.DoesNotContain(Find(Content).transform.Cast<Transform>(), t => t.tag == "Link");
+    }
+
+    [Fact]
+    public void Job12_SaveMapThroughPathEditor()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        Card("Plan", 400, 300);
+        Run("click " + Map + "/Header/Save", "frames 2");
+        SavePath(Dir, "plan.txt");
+        Assert.Equal("plan.mmsd", Text(PathEditor + "/FileName"));
+        Run("click " + PathEditor + "/OK", "frames 2");
+        MindmapData saved = JsonUtility.FromJson<MindmapData>(File.ReadAllText(Path.Combine(Dir, "plan.mmsd")));
+        Assert.Equal("Plan", saved.elements.Single().title);
+        Assert.Equal("plan.mmsd", Text("Canvas/TopTab/Tab 0/maskObj/Label"));
+        Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/Windows/#2/Header/Save", "frames 2");
+        SavePath(Dir, "plan.mmsd");
+        Assert.Equal("ファイルは既に存在します。\n上書きしますか？", Text(Dialog + "/Form/Text"));
+        Run("click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
+        Assert.Empty(JsonUtility.FromJson<MindmapData>(File.ReadAllText(Path.Combine(Dir, "plan.mmsd"))).elements);
+    }
+
+    [Fact]
+    public void Job13_OpenMapIntoTabs()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        GameObject a = Card("A", 400, 300);
+        Card("B", 900, 300);
+        Run(Centre(a), "press 1", "frames 2", "mouse 1000 350", "release 1", "frames 2");
+        Run("click " + Map + "/Header/Save", "frames 2");
+        SavePath(Dir, "two.mmsd");
+        Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/Open", "frames 2");
+        SavePath(Dir, "two.mmsd");
+        Run("frames 12");
+        Transform content = Find("Canvas/Windows/#2/Scroll View/Viewport/Scaler/Content").transform;
+        Assert.Equal(new[] { "A", "B" }, content.Cast<Transform>().Where(t => t.tag == "Element").Select(t => t.Find("Title").GetComponent<Text>().text));
+        LinkManager link = content.Cast<Transform>().Single(t => t.tag == "Link").GetComponent<LinkManager>();
+        Assert.Equal("A", link.target1.Find("Title").GetComponent<Text>().text);
+        Assert.Equal("two.mmsd", Text("Canvas/TopTab/Tab 1/maskObj/Label"));
+        Run("click Canvas/Windows/#2/Scroll View/Viewport/Scaler/Content/#0", "frames 1");
+        File.WriteAllText(Path.Combine(Dir, "note.md"), "plain");
+        Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/Open", "frames 2");
+        SavePath(Dir, "note.md");
+        Assert.Equal("plain", Text(Memo + "/InputField"));
+    }
+
+    [Fact]
+    public void Job14_SaveMemoAndOpenIt()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMemo", "frames 2", "type " + Memo + "/InputField = first line\nsecond line", "click " + Memo + "/Header/Save", "frames 2");
+        Assert.Equal("example.txt", Text(PathEditor + "/FileName"));
+        SavePath(Dir, "memo.txt");
+        Assert.Equal("first line\nsecond line", File.ReadAllText(Path.Combine(Dir, "memo.txt")));
+        Assert.Equal("memo.txt", Text("Canvas/TopTab/Tab 0/maskObj/Label"));
+        Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/Open", "frames 2");
+        SavePath(Dir, "memo.txt");
+        Assert.Equal("first line\nsecond line", Text("Canvas/Windows/#2/InputField"));
+    }
 }
