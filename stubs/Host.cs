@@ -33,7 +33,7 @@ namespace UnityEngine
             string[] args = rest.Split(' ');
             int eq = rest.IndexOf(" = ");
             string path = eq < 0 ? rest : rest.Substring(0, eq);
-            string value = eq < 0 ? "" : rest.Substring(eq + 3);
+            string value = eq < 0 ? "" : rest.Substring(eq + 3).Replace("\\n", "\n");
             EventSystem es = EventSystem.current;
             switch (words[0])
             {

@@ -95,4 +95,12 @@ static class AppDriver
     {
         Run("type " + PathEditor + "/FilePath = " + folder, "type " + PathEditor + "/FileName = " + fileName, "click " + PathEditor + "/OK", "frames 2");
     }
+
+    /// <summary>
+    /// Drags a card far to the bottom right, so the map outgrows the screen.
+    /// </summary>
+    public static void Far(GameObject card)
+    {
+        Run(Centre(card), "press 0", "mouse 2500 -1000", "release 0", "frames 2");
+    }
 }

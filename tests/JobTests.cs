@@ -242,4 +242,187 @@ public class JobTests
         SavePath(Dir, "memo.txt");
         Assert.Equal("first line\nsecond line", Text("Canvas/Windows/#2/InputField"));
     }
+
+    [Fact]
+    public void Job15_Settings()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        GameObject a = Card("A", 400, 300);
+        Card("B", 900, 300);
+        Run(Centre(a), "press 1", "frames 2", "mouse 1000 350", "release 1", "frames 2");
+        const string form = "Canvas/EditorWindows/SettingEditor/Form";
+        const string content = form + "/Scroll View/Viewport/Content";
+        Run("click " + Map + "/Header/Setting", "frames 2");
+        Run("type " + content + "/SavePath/IF = " + Dir, "type " + content + "/FileName/IF = kept.mmsd", "set " + content + "/Scale/Slider = 150",
+            "set " + content + "/Theme/Dropdown = 1", "set " + content + "/LineStyle/Dropdown = 1", "set " + content + "/PathSelect/Dropdown = 1",
+            "set " + content + "/LineWidth/Slider = 20", "set " + content + "/MoveSpeed/Slider = 50", "set " + content + "/Scroll/Slider = 30");
+        Assert.Equal("150", Text(content + "/Scale/Value"));
+        Run("click " + form + "/OK", "frames 3");
+        Assert.False(Find("Canvas/EditorWindows/SettingEditor").activeSelf);
+        Assert.Equal(Dir, Find("Canvas/TopTab/Tab 0").GetComponent<TabDataManager>().pathd.path);
+        Assert.Equal(1.5f, Get<CanvasScaler>("Canvas").scaleFactor);
+        Assert.Equal(DataManager.blackTheme.baseColor, Get<Image>(Map + "/Scroll View/Viewport").color);
+        Assert.True(Get<Image>(Content + "/#0/Arrow").enabled);
+        Assert.Equal(20, Get<RectTransform>(Content + "/#0").sizeDelta.y);
+        GlobalData setting = JsonUtility.FromJson<GlobalData>(File.ReadAllText(Path.Combine(Dir, "Config", "Setting.txt")));
+        Assert.Equal(new object[] { 1, 1, true, 150f, 20, 50, 30 }, new object[] { setting.themeIDp, setting.lineStyleIDp, setting.useDialogp, setting.scalep, setting.lineWidthp, setting.moveSpeedp, setting.scrollSensitivityp });
+        Run("click " + Map + "/Header/Setting", "frames 2", "click " + form + "/Cancel", "frames 1");
+        Assert.False(Find("Canvas/EditorWindows/SettingEditor").activeSelf);
+    }
+
+    [Fact]
+    public void Job16_ReminderList()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        string later = DateTime.Now.AddDays(2).AddMinutes(1).ToString("F");
+        GameObject laterCard = Card("Later", 900, 300, "click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = " + later, "deselect");
+        Card("Past", 400, 300, "click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = 2000", "deselect");
+        Card("None", 400, 100);
+        Far(laterCard);
+        Run("wait 16");
+        Assert.Equal("2", Text(Map + "/Header/NotiButton/TextBG/Text"));
+        Run("click " + Map + "/Header/NotiButton", "frames 2");
+        const string list = Map + "/Notification/Scroll View/Viewport/Content";
+        Assert.Equal("<color=red>期限切れ: </color>Past", Text(list + "/#0/TextMask/Text"));
+        Assert.Equal("あと2日0時間00分: Later", Text(list + "/#1/TextMask/Text"));
+        float before = Get<RectTransform>(Content).anchoredPosition.x;
+        Run("click " + list + "/#1", "frames 60");
+        Assert.True(Get<RectTransform>(Content).anchoredPosition.x < before - 1000);
+    }
+
+    [Fact]
+    public void Job17_Search()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        Card("tea", 400, 100);
+        GameObject both = Card("milk tea", 900, 300, "type " + Editor + "/Body = milk", "click " + Editor + "/List/ListAdd", "frames 2", "type " + Editor + "/List/#0/ListTitle = milk");
+        Card("milk", 400, 300);
+        Far(both);
+        Run("type " + Map + "/Search/IF = milk", "frames 2");
+        const string results = Map + "/Search/Scroll View/Viewport/Content";
+        Assert.Equal(new[] { "3: milk tea", "1: milk" }, Find(results).transform.Cast<Transform>().Select(t => t.Find("Mask").Find("Text").GetComponent<Text>().text));
+        float before = Get<RectTransform>(Content).anchoredPosition.x;
+        Run("click " + results + "/#0", "frames 60");
+        Assert.True(Get<RectTransform>(Content).anchoredPosition.x < before - 1000);
+    }
+
+    [Fact]
+    public void Job18_Trash()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        foreach (string title in new[] { "A", "B", "C" })
+        {
+            GameObject card = Card(title, 400, 300);
+            Run(Centre(card), "press 0", "release 0", "press 0", "release 0", "frames 2", "click Canvas/EditorWindows/ElementEditor/Form/Delete", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
+        }
+        Run("click " + Map + "/Header/TrashButton", "frames 3");
+        const string rows = Map + "/Trash/Scroll View/Viewport/Content";
+        Assert.Equal("C", Text(rows + "/#2/TextMask/Text"));
+        Run("click " + Map + "/Trash/AllSelect");
+        Assert.All(Find(rows).transform.Cast<Transform>(), t => Assert.True(t.Find("Toggle").GetComponent<Toggle>().isOn));
+        Run("click " + Map + "/Trash/AllSelect");
+        Get<EventTriggerCustom>(rows + "/#0").OnPointerEnter(null);
+        Run("click " + rows + "/#0/Toggle");
+        Get<EventTriggerCustom>(rows + "/#2").OnPointerEnter(null);
+        Run("hold LeftShift", "click " + rows + "/#2/Toggle", "free LeftShift");
+        Assert.True(Get<Toggle>(rows + "/#1/Toggle").isOn);
+        Run("click " + rows + "/#1/Toggle", "click " + Map + "/Trash/Delete", "frames 2");
+        Assert.Equal("B", Get<TrashData>(Map).trashElement.Single().title);
+        Run("mouse 640 300", "click " + rows + "/#0/Restore", "frames 2");
+        Assert.Empty(Get<TrashData>(Map).trashElement);
+        Assert.Equal("B", Text(Content + "/#0/Title"));
+        Assert.Empty(Find(rows).transform.Cast<Transform>());
+    }
+
+    [Fact]
+    public void Job19_ZoomAndPan()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        Card("A", 400, 300);
+        Far(Card("B", 900, 300));
+        Transform scaler = Find(Map + "/Scroll View/Viewport/Scaler").transform;
+        Run("click " + Map + "/Header/ZoomOut", "click " + Map + "/Header/ZoomOut", "click " + Map + "/Header/ZoomOut", "click " + Map + "/Header/ZoomOut");
+        Assert.Equal(0.125f, scaler.localScale.x);
+        Run("click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "frames 2");
+        Assert.Equal(1f, scaler.localScale.x);
+        RectTransform content = Get<RectTransform>(Content);
+        float before = content.anchoredPosition.x;
+        Run("mouse 600 300", "press 2", "mouse 300 300", "release 2", "frames 1");
+        Assert.Equal(before - 300, content.anchoredPosition.x);
+        Run("press 2", "mouse -9000 300", "release 2", "frames 1");
+        Assert.Equal(1280 - 20 - content.sizeDelta.x, content.position.x);
+    }
+
+    [Fact]
+    public void Job20_UndoRedoPerField()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        DoubleClick(400, 300);
+        Run("type " + Editor + "/Title = a", "type " + Editor + "/Title = ab", "type " + Editor + "/Body = x", "type " + Editor + "/Body = xy");
+        Run("click " + Editor + "/Title", "hold LeftControl", "key Z");
+        Assert.Equal("a", Text(Editor + "/Title"));
+        Assert.Equal("xy", Text(Editor + "/Body"));
+        Run("click " + Editor + "/Body", "key Z");
+        Assert.Equal("x", Text(Editor + "/Body"));
+        Run("click " + Editor + "/Title", "key Y", "free LeftControl");
+        Assert.Equal("ab", Text(Editor + "/Title"));
+    }
+
+    [Fact]
+    public void Job21_QuitAsksFirst()
+    {
+        Start();
+        Run("quit", "frames 2");
+        Assert.True(Running);
+        Assert.Equal("アプリケーションを\n終了しますか？", Text(Dialog + "/Form/Text"));
+        Run("click " + Dialog + "/Form/ButtonContent/CancelButton", "frames 2");
+        Assert.True(Running);
+        Run("quit", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton");
+        Assert.False(Running);
+    }
+
+    [Fact]
+    public void Job22_ResizeRefitsTabs()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2");
+        Run("screen 400 720", "frames 20");
+        Assert.Equal(170, Get<RectTransform>("Canvas/TopTab/Tab 0").sizeDelta.x);
+        Assert.Equal("TopTab", Find("Canvas/TopTab/AddTab").transform.parent.name);
+        Run("screen 150 720", "frames 20");
+        Assert.Equal(60, Get<RectTransform>("Canvas/TopTab/Tab 1").sizeDelta.x);
+        Assert.Equal("Canvas", Find("Canvas/AddTab").transform.parent.name);
+        Assert.Equal(new Vector3(150, 720, 0), Find("Canvas/AddTab").transform.position);
+    }
+
+    [Fact]
+    public void Job23_MemoFollowsCaretAndFitsText()
+    {
+        Start();
+        Run("click Canvas/Windows/Start/NewMemo", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/Tab 0");
+        string text = string.Join("\n", Enumerable.Range(1, 40));
+        Run("type " + Memo + "/InputField = " + text.Replace("\n", "\\n"));
+        Assert.Equal(40 * 20 - 20, Get<RectTransform>(Memo).anchoredPosition.y);
+        Run("click Canvas/TopTab/Tab 1", "click Canvas/TopTab/Tab 0", "frames 4");
+        Assert.Equal(41 * 20, Get<RectTransform>(Memo + "/InputField").sizeDelta.y);
+    }
+
+    [Fact]
+    public void Job24_ThemePackerWritesTheme()
+    {
+        Start();
+        ThemePacker packer = new GameObject("Packer").AddComponent<ThemePacker>();
+        packer.warningColor = new Color(1, 0, 0, 1);
+        packer.lineColor = new Color(0, 0.5f, 0, 1);
+        Run("frames 1");
+        Theme theme = JsonUtility.FromJson<Theme>(File.ReadAllText(Path.Combine(Dir, "color.txt")));
+        Assert.Equal(packer.warningColor, theme.warningColor);
+        Assert.Equal(packer.lineColor, theme.lineColor);
+    }
 }
