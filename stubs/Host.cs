@@ -19,7 +19,7 @@ namespace UnityEngine
             string line;
             while ((line = input.ReadLine()) != null)
             {
-                if (line.Trim() != "" && !Command(line, output)) return;
+                if (line.Trim() != "" && !Command(line.TrimEnd('\r'), output)) return;
             }
         }
 
@@ -28,12 +28,12 @@ namespace UnityEngine
         /// </summary>
         public static bool Command(string line, TextWriter output)
         {
-            string[] words = line.Trim().Split(new[] { ' ' }, 2);
+            string[] words = line.TrimStart().Split(new[] { ' ' }, 2);
             string rest = words.Length > 1 ? words[1] : "";
-            string[] args = rest.Split(' ');
-            int eq = rest.IndexOf(" = ");
-            string path = eq < 0 ? rest : rest.Substring(0, eq);
-            string value = eq < 0 ? "" : rest.Substring(eq + 3).Replace("\\n", "\n");
+            string[] args = rest.Trim().Split(' ');
+            int eq = rest.IndexOf(" =");
+            string path = (eq < 0 ? rest : rest.Substring(0, eq)).Trim();
+            string value = eq < 0 ? "" : rest.Substring(eq + (rest.Length > eq + 2 ? 3 : 2)).Replace("\\n", "\n");
             EventSystem es = EventSystem.current;
             switch (words[0])
             {
@@ -96,7 +96,7 @@ namespace UnityEngine
                     return Engine.Frame(() =>
                     {
                         var sb = new StringBuilder();
-                        foreach (GameObject root in rest == "" ? Engine.roots.ToList() : new[] { Find(rest) }.ToList())
+                        foreach (GameObject root in path == "" ? Engine.roots.ToList() : new[] { Find(path) }.ToList())
                             Show(root, 0, sb);
                         output.Write(sb.ToString());
                         output.Flush();
