@@ -32,9 +32,9 @@ public class Testtttt : MonoBehaviour
             return;
         }
 
-        // Splits on backslashes: the last piece is the file name and the rest, less one separator,
-        // is the folder. Example: "C:\a\b.txt" logs "C:\a" then "b.txt".
-        string[] muaaE = muE.Split('\\');
+        // Splits on either separator: the last piece is the file name and the rest, less one
+        // separator, is the folder. Example: "C:\a\b.txt" logs "C:\a" then "b.txt".
+        string[] muaaE = muE.Split('\\', '/');
         int me = muaaE[muaaE.Length - 1].Length;
         Debug.Log(muE.Substring(0, muE.Length - me - 1));
         Debug.Log(muaaE[muaaE.Length - 1]);
