@@ -135,7 +135,7 @@ namespace UnityEngine
             if (rt.anchoredPosition != Vector2.zero || rt.sizeDelta != Vector2.zero) sb.Append(" pos=").Append(rt.anchoredPosition).Append(" size=").Append(rt.sizeDelta);
             Text text = go.GetComponent<Text>();
             InputField field = go.GetComponent<InputField>();
-            if (text != null || field != null) sb.Append(" text=\"").Append(field != null ? field.text : text.text).Append('"');
+            if (text != null || field != null) sb.Append(" text=\"").Append((field != null ? field.text : text.text).Replace("\n", "\\n")).Append('"');
             Toggle toggle = go.GetComponent<Toggle>();
             if (toggle != null) sb.Append(toggle.isOn ? " on" : " off");
             Slider slider = go.GetComponent<Slider>();

@@ -103,4 +103,18 @@ static class AppDriver
     {
         Run(Centre(card), "press 0", "mouse 2500 -1000", "release 0", "frames 2");
     }
+
+    /// <summary>
+    /// A new map whose cards A, B and C were deleted, with its trash open.
+    /// </summary>
+    public static void TrashOfThree()
+    {
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        foreach (string title in new[] { "A", "B", "C" })
+        {
+            GameObject card = Card(title, 400, 300);
+            Run(Centre(card), "press 0", "release 0", "press 0", "release 0", "frames 2", "click Canvas/EditorWindows/ElementEditor/Form/Delete", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
+        }
+        Run("click " + Map + "/Header/TrashButton", "frames 3");
+    }
 }

@@ -313,13 +313,7 @@ public class JobTests
     public void Job18_Trash()
     {
         Start();
-        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
-        foreach (string title in new[] { "A", "B", "C" })
-        {
-            GameObject card = Card(title, 400, 300);
-            Run(Centre(card), "press 0", "release 0", "press 0", "release 0", "frames 2", "click Canvas/EditorWindows/ElementEditor/Form/Delete", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
-        }
-        Run("click " + Map + "/Header/TrashButton", "frames 3");
+        TrashOfThree();
         const string rows = Map + "/Trash/Scroll View/Viewport/Content";
         Assert.Equal("C", Text(rows + "/#2/TextMask/Text"));
         Run("click " + Map + "/Trash/AllSelect");

@@ -139,13 +139,7 @@ public class RuleTests
     public void ShiftClickSelectsRangeUpwards()
     {
         Start();
-        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
-        foreach (string title in new[] { "A", "B", "C" })
-        {
-            GameObject card = Card(title, 400, 300);
-            Run(Centre(card), "press 0", "release 0", "press 0", "release 0", "frames 2", "click Canvas/EditorWindows/ElementEditor/Form/Delete", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
-        }
-        Run("click " + Map + "/Header/TrashButton", "frames 3");
+        TrashOfThree();
         const string rows = Map + "/Trash/Scroll View/Viewport/Content";
         Get<EventTriggerCustom>(rows + "/#2").OnPointerEnter(null);
         Run("click " + rows + "/#2/Toggle");
