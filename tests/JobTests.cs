@@ -298,8 +298,8 @@ public class JobTests
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         Card("tea", 400, 100);
-        GameObject both = Card("milk tea", 900, 300, "type " + Editor + "/Body = milk", "click " + Editor + "/List/ListAdd", "frames 2", "type " + Editor + "/List/#0/ListTitle = milk");
         Card("milk", 400, 300);
+        GameObject both = Card("milk tea", 900, 300, "type " + Editor + "/Body = milk", "click " + Editor + "/List/ListAdd", "frames 2", "type " + Editor + "/List/#0/ListTitle = milk");
         Far(both);
         Run("type " + Map + "/Search/IF = milk", "frames 2");
         const string results = Map + "/Search/Scroll View/Viewport/Content";
