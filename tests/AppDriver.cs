@@ -41,7 +41,7 @@ static class AppDriver
     public static string Run(params string[] commands)
     {
         var output = new StringWriter();
-        foreach (string command in commands) Running = Host.Command(command, output);
+        foreach (string command in commands) Running &= Host.Command(command, output);
         return output.ToString();
     }
 
