@@ -32,11 +32,10 @@ public static class MainScene
         return go;
     }
 
-    static GameObject Colored<T>(GameObject go, string colorCode) where T : Component
+    static GameObject Colored(GameObject go, string colorCode)
     {
         go.AddComponent<Image>();
-        Component colorComponent = go.AddComponent<T>();
-        colorComponent.GetType().GetField("colorCode").SetValue(colorComponent, colorCode);
+        go.AddComponent<ImageColor>().colorCode = colorCode;
         return go;
     }
 
@@ -83,9 +82,11 @@ public static class MainScene
         return parent;
     }
 
-    static GameObject Cover(GameObject parent)
+    static void Cover(GameObject parent)
     {
-        return Colored<ImageTransColor>(Make("Cover", parent, 1280, 720), "coverScreenColor");
+        GameObject cover = Make("Cover", parent, 1280, 720);
+        cover.AddComponent<Image>();
+        cover.AddComponent<ImageTransColor>().colorCode = "coverScreenColor";
     }
 
     static void BuildObjects()
@@ -111,7 +112,7 @@ public static class MainScene
         addTabToggle.onValueChanged.AddListener(addTab.OnValueChange);
 
         GameObject windows = Make("Windows", canvas);
-        GameObject start = Colored<ImageColor>(Make("Start", windows), "baseColor");
+        GameObject start = Colored(Make("Start", windows), "baseColor");
         addTab.window = start;
         OpenNewWindow openNewWindow = start.AddComponent<OpenNewWindow>();
         openNewWindow.tabAdd = tabAdd;
@@ -268,7 +269,7 @@ public static class MainScene
         scrollView.AddComponent<ScrollRect>();
         ZoomScrollView zoom = scrollView.AddComponent<ZoomScrollView>();
         scrollView.AddComponent<SliderHandleColor>();
-        GameObject viewport = Colored<ImageColor>(Make("Viewport", scrollView, 1280, 656), "baseColor");
+        GameObject viewport = Colored(Make("Viewport", scrollView, 1280, 656), "baseColor");
         GameObject content = Path(viewport, "Scaler", "Content");
         content.AddComponent<FitterScrollView>();
         MindMapSave mindMapSave = content.AddComponent<MindMapSave>();
@@ -335,7 +336,7 @@ public static class MainScene
 
     static GameObject BuildCards(GameObject prefabs, DataManager dataManager)
     {
-        GameObject element = Colored<ImageColor>(Make("Element", prefabs, 200, 100), "elementColor");
+        GameObject element = Colored(Make("Element", prefabs, 200, 100), "elementColor");
         element.tag = "Element";
         ElementManager elementManager = element.AddComponent<ElementManager>();
         element.AddComponent<ScaleSet1>();
@@ -356,7 +357,7 @@ public static class MainScene
         Make("Toggle", uiListItem).AddComponent<Toggle>();
         dataManager.inUIListItemObj = uiListItem;
 
-        GameObject link = Colored<ImageColor>(Make("Link", prefabs), "lineColor");
+        GameObject link = Colored(Make("Link", prefabs), "lineColor");
         link.tag = "Link";
         link.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
         LinkManager linkManager = link.AddComponent<LinkManager>();
