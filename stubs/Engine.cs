@@ -151,11 +151,11 @@ namespace UnityEngine
             return roots.ToList().SelectMany(Tree);
         }
 
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static void Send(object target, string message, params object[] args)
         {
-            string key = target.GetType().FullName + "." + message;
+            var key = (target.GetType(), message);
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = target.GetType(); m == null && t != null; t = t.BaseType)
