@@ -117,4 +117,14 @@ static class AppDriver
         }
         Run("click " + Map + "/Header/TrashButton", "frames 3");
     }
+
+    /// <summary>
+    /// A click on the row moves the view more than 1000 to the left, to the card that Far moved.
+    /// </summary>
+    public static void AssertClickMovesViewToFarCard(string row)
+    {
+        float before = Get<RectTransform>(Content).anchoredPosition.x;
+        Run("click " + row, "frames 60");
+        Xunit.Assert.True(Get<RectTransform>(Content).anchoredPosition.x < before - 1000);
+    }
 }

@@ -287,9 +287,7 @@ public class JobTests
         const string list = Map + "/Notification/Scroll View/Viewport/Content";
         Assert.Equal("<color=red>期限切れ: </color>Past", Text(list + "/#0/TextMask/Text"));
         Assert.Equal("あと2日0時間00分: Later", Text(list + "/#1/TextMask/Text"));
-        float before = Get<RectTransform>(Content).anchoredPosition.x;
-        Run("click " + list + "/#1", "frames 60");
-        Assert.True(Get<RectTransform>(Content).anchoredPosition.x < before - 1000);
+        AssertClickMovesViewToFarCard(list + "/#1");
     }
 
     [Fact]
@@ -304,9 +302,7 @@ public class JobTests
         Run("type " + Map + "/Search/IF = milk", "frames 2");
         const string results = Map + "/Search/Scroll View/Viewport/Content";
         Assert.Equal(new[] { "3: milk tea", "1: milk" }, Find(results).transform.Cast<Transform>().Select(t => t.Find("Mask").Find("Text").GetComponent<Text>().text));
-        float before = Get<RectTransform>(Content).anchoredPosition.x;
-        Run("click " + results + "/#0", "frames 60");
-        Assert.True(Get<RectTransform>(Content).anchoredPosition.x < before - 1000);
+        AssertClickMovesViewToFarCard(results + "/#0");
     }
 
     [Fact]
