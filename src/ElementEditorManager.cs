@@ -69,11 +69,11 @@ public class ElementEditorManager : MonoBehaviourCustom {
 
         pos = element.position;
         targetObj = element.targetObj;
-        titleIF.text = element.title;
         titleIFUndo.SetData(element.titleUndoData);
+        titleIF.text = element.title;
 
-        bodyIF.text = element.body;
         bodyIFUndo.SetData(element.bodyUndoData);
+        bodyIF.text = element.body;
 
 
         // Removes old checklist rows but keeps "ListAdd"; the removal happens at frame end, so the
@@ -111,12 +111,12 @@ public class ElementEditorManager : MonoBehaviourCustom {
             editorListItem.checkToggle.isOn = lis.check;
         }
 
-        commandIF.text = element.command;
         commandIFUndo.SetData(element.commandUndoData);
+        commandIF.text = element.command;
 
         reminderEnableTGL.isOn = element.enableReminder;
-        reminderIF.text = element.reminder;
         reminderIFUndo.SetData(element.reminderUndoData);
+        reminderIF.text = element.reminder;
 
         reminderTime = element.reminderTime;
         try

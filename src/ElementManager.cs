@@ -229,7 +229,6 @@ public class ElementManager : MonoBehaviourCustom {
         {
             reminderTime = element.reminderTime;
         }
-        thisRT.anchoredPosition = element.position;
         UnityEngine.UI.LayoutRebuilder.MarkLayoutForRebuild(thisRT);
         StartCoroutine(DelayFlameEnd(() => {UnityEngine.UI.LayoutRebuilder.MarkLayoutForRebuild(thisRT);}));
     }

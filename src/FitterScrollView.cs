@@ -108,6 +108,8 @@ public class FitterScrollView : MonoBehaviourCustom
                     // maxY -20 ends up at (0, 0).
                     transform.GetChild(i).gameObject.GetComponent<RectTransform>().anchoredPosition += new Vector2(-minX, -maxY);
                 }
+                maxX -= minX;
+                minY -= maxY;
 
                 //スクリーンサイズ以下にならないよう調整
                 if (maxX < (Screen.width - DataManager.nodePositionOfset * 2) / windowDataManager.scale / GlobalData.scale * 100)

@@ -135,15 +135,9 @@ public class IFUndo : MonoBehaviour
         if (redoStates.Count > 0)
         {
             notUserChange = true;
-            // Moves the top redo state back to undo; if more remain, the field then shows the new
-            // top of redo.
+            // Moves the top redo state back to undo and shows it.
             DataSet(redoStates.Peek());
             undoStates.Push(redoStates.Pop());
-            if (redoStates.Count != 0)
-            {
-                notUserChange = true;
-                DataSet(redoStates.Peek());
-            }
         }
     }
     void DataSet(IFUndoData inIFUndoData)

@@ -55,6 +55,7 @@ public class MemoSave : MonoBehaviourCustom
                                     DataManager.confilmationWindowObj.GetComponent<ConfilmationManager>().SetData2("ファイルは既に存在します。\n上書きしますか？",()=>{
                                         SaveAt(tabDataManager.pathd);
                                     },()=>{
+                                        tabDataManager.pathd.path = null;
                                     });
                                 }));
                             }else{
@@ -82,14 +83,13 @@ public class MemoSave : MonoBehaviourCustom
     }
 
     /// <summary>
-    /// The tab is marked saved and retitled before the write, so a write that fails still leaves it
-    /// shown as saved.
+    /// The tab is marked saved and retitled after the write, so a write that fails leaves it unsaved.
     /// </summary>
     void SaveAt(Pathd pathd)
     {
         Debug.Log("Write:" + PathFile2Fullpath(pathd));
+        File.WriteAllText(PathFile2Fullpath(pathd), inputField.text);
         tabDataManager.saved = true;
         tabDataManager.tabTitle = pathd.fileName;
-        File.WriteAllText(PathFile2Fullpath(pathd), inputField.text);
     }
 }

@@ -50,6 +50,7 @@ public class MindMapSave : MonoBehaviourCustom
                                     DataManager.confilmationWindowObj.GetComponent<ConfilmationManager>().SetData2("ファイルは既に存在します。\n上書きしますか？",()=>{
                                         SaveAt(tabDataManager.pathd);
                                     },()=>{
+                                        tabDataManager.pathd.path = null;
                                     });
                                 }));
                             }else{
@@ -83,11 +84,6 @@ public class MindMapSave : MonoBehaviourCustom
         //TabDataManagerを取得
         TabDataManager tabDataManager = transform.parent.parent.parent.parent.GetComponent<WindowDataManager>().tabDataManager;
 
-        //保存したという情報をセット
-        tabDataManager.saved = true;
-
-        tabDataManager.tabTitle = pathd.fileName;
-        
         //TabDataManagerからデータをセット
         MindmapData md = new MindmapData();
         md.pathd = pathd;
@@ -144,6 +140,11 @@ public class MindMapSave : MonoBehaviourCustom
         // and DateTime are not saved.
         string json = JsonUtility.ToJson(md,true);
         File.WriteAllText(PathFile2Fullpath(pathd),json);
+
+        //保存したという情報をセット
+        tabDataManager.saved = true;
+
+        tabDataManager.tabTitle = pathd.fileName;
         Debug.Log(json);
     }
 }

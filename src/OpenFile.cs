@@ -109,18 +109,18 @@ public class OpenFile : MonoBehaviourCustom {
         // Content object.
         TabDataManager tabDataManager = transform.parent.parent.parent.parent.GetComponent<WindowDataManager>().tabDataManager;
 
+        //ファイルを読み込んで、構造体に格納;
+        MindmapData mindmapData = JsonUtility.FromJson<MindmapData>(System.IO.File.ReadAllText(PathFile2Fullpath(pathd)));
+
         //一度子オブジェクトを全て消す;
         for (int i = 0; i < transform.childCount; i++)
         {
             Destroy(transform.GetChild(i).gameObject);
         }
 
-        //ファイルを読み込んで、構造体に格納;
-        MindmapData mindmapData = JsonUtility.FromJson<MindmapData>(System.IO.File.ReadAllText(PathFile2Fullpath(pathd)));
-
         //その他設定;
         GetComponent<RectTransform>().anchoredPosition = mindmapData.viewPos;
-        tabDataManager.pathd = mindmapData.pathd;
+        tabDataManager.pathd = pathd;
 
         //要素のオブジェクトを生成;
         int count = 0;

@@ -58,11 +58,12 @@ public class TabDataManager : MonoBehaviourCustom {
         }
         //ただ一つの条件を満たして、いったん、切り替える処理;
 
+        tabName.NameChange();
         foreach (Transform child in transform.parent)
         {
             GameObject obj = child.gameObject;
-            // Turns on the next tab by name, which relies on tabs being named "Tab " plus their
-            // position.
+            // Turns on the next tab by name; the tabs were renamed to "Tab " plus their position
+            // just above.
             if (obj.name == "Tab " + (transform.GetSiblingIndex() + 1).ToString())
             {
                 obj.GetComponent<Toggle>().isOn = true;

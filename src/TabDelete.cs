@@ -28,6 +28,7 @@ public class TabDelete : MonoBehaviourCustom
         }
         else
         {
+            GetComponent<Toggle>().isOn = true;
             DataManager.confilmationWindowObj.SetActive(true);
             // A memo saves through its window's MemoSave; a map, named .mmsd or not yet saved, through
             // MindMapSave.

@@ -36,10 +36,10 @@ public class TabWidth : MonoBehaviourCustom
         overMinWidth = false;
         // One child is the AddTab button, so it is left out of the count; with only AddTab this
         // divides by zero.
-        float maxWidth = (Screen.width - DataManager.tabMargin) / (transform.childCount - 1);
+        float maxWidth = (Screen.width / GlobalData.scale * 100 - DataManager.tabMargin) / (transform.childCount - 1);
         if(transform.Find("AddTab") == null)
         {
-            maxWidth = (Screen.width - DataManager.tabMargin) / transform.childCount; ;
+            maxWidth = (Screen.width / GlobalData.scale * 100 - DataManager.tabMargin) / transform.childCount; ;
         }
 
         if (maxWidth > DataManager.maxTabWidth)

@@ -354,13 +354,17 @@ public class JobTests
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         DoubleClick(400, 300);
-        Run("type " + Editor + "/Title = a", "type " + Editor + "/Title = ab", "type " + Editor + "/Body = x", "type " + Editor + "/Body = xy");
-        Run("click " + Editor + "/Title", "hold LeftControl", "key Z");
+        Run("type " + Editor + "/Title = a", "type " + Editor + "/Title = ab", "type " + Editor + "/Title = abc", "type " + Editor + "/Body = x", "type " + Editor + "/Body = xy");
+        Run("click " + Editor + "/Title", "hold LeftControl", "key Z", "key Z");
         Assert.Equal("a", Text(Editor + "/Title"));
         Assert.Equal("xy", Text(Editor + "/Body"));
         Run("click " + Editor + "/Body", "key Z");
         Assert.Equal("x", Text(Editor + "/Body"));
         Run("click " + Editor + "/Title", "key Y", "free LeftControl");
+        Assert.Equal("ab", Text(Editor + "/Title"));
+        Run("click Canvas/EditorWindows/ElementEditor/Form/Complete", "frames 2");
+        Card("B", 900, 300);
+        Run(Centre(Cards()[0]), "press 0", "release 0", "press 0", "release 0", "frames 2", "click " + Editor + "/Title", "hold LeftControl", "key Z", "key Y", "free LeftControl");
         Assert.Equal("ab", Text(Editor + "/Title"));
     }
 

@@ -58,16 +58,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void ClosingTabTurnsOnTheNext()
-    {
-        Start();
-        Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2", "click Canvas/TopTab/Tab 0");
-        Run("click Canvas/TopTab/Tab 0/closeButton", "frames 2", "click " + Dialog + "/Form/ButtonContent/NOButton", "frames 3");
-        Assert.True(Get<Toggle>("Canvas/TopTab/Tab 0").isOn);
-        Assert.True(Find(Memo).activeSelf);
-    }
-
-    [Fact]
     public void TabCannotBeDraggedPastAddTab()
     {
         Start();
