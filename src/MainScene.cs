@@ -58,7 +58,19 @@ public static class MainScene
 
     static Text MakeText(string name, GameObject parent)
     {
-        return Make(name, parent).AddComponent<Text>();
+        Text text = Make(name, parent).AddComponent<Text>();
+        text.gameObject.AddComponent<TextColor>().colorCode = "textColor";
+        return text;
+    }
+
+    /// <summary>
+    /// A list row 30 high, with an Image for the pointer to be over.
+    /// </summary>
+    static GameObject Row(string name, GameObject parent, float width)
+    {
+        GameObject row = Make(name, parent, width, 30);
+        row.AddComponent<Image>();
+        return row;
     }
 
     static void Trigger(GameObject go, UnityAction enter, UnityAction exit)
@@ -103,6 +115,7 @@ public static class MainScene
         TabAdd tabAdd = topTab.AddComponent<TabAdd>();
         topTab.AddComponent<TabWidth>();
         topTab.AddComponent<TabName>();
+        topTab.AddComponent<HorizontalLayoutGroup>();
         GameObject addTabObj = Make("AddTab", topTab);
         addTabObj.AddComponent<Image>();
         Toggle addTabToggle = addTabObj.AddComponent<Toggle>();
@@ -145,10 +158,13 @@ public static class MainScene
         ofsetHeight.targetRT = form.GetComponent<RectTransform>();
         ofsetHeight.changeY = true;
         MakeField("Title", content);
-        FitHeightIF bodyFit = MakeField("Body", content).gameObject.AddComponent<FitHeightIF>();
+        InputField body = MakeField("Body", content);
+        FitHeightIF bodyFit = body.gameObject.AddComponent<FitHeightIF>();
         bodyFit.lineHeight = 20;
         bodyFit.targetRT = bodyFit.GetComponent<RectTransform>();
+        body.onValueChanged.AddListener(bodyFit.TextUpdate);
         AddList addList = Make("List", content).AddComponent<AddList>();
+        addList.gameObject.AddComponent<VerticalLayoutGroup>();
         MakeButton("ListAdd", addList.gameObject, addList.AddListItem);
         GameObject calculator = Make("Calculator", content);
         calculator.AddComponent<EditorCalculator>();
@@ -247,7 +263,7 @@ public static class MainScene
         siblingChanger.lastLimit = 1;
         Trigger(tab, siblingChanger.OnMouseEnter, siblingChanger.OnMouseExit);
         GameObject mask = Make("maskObj", tab);
-        MakeText("Label", mask).gameObject.AddComponent<TextColor>().colorCode = "textColor";
+        MakeText("Label", mask);
         Make("Image", mask).AddComponent<Image>();
         Button closeButton = MakeButton("closeButton", tab, tabDelete.Delete);
         TabButtonCustom buttonCustom = closeButton.gameObject.AddComponent<TabButtonCustom>();
@@ -277,20 +293,22 @@ public static class MainScene
         openFile.extension = "mmsd";
         content.AddComponent<ScrollAsistant>();
 
-        GameObject search = Make("Search", window);
+        GameObject search = Panel("Search", window);
         SearchMemoMap searchMemoMap = search.AddComponent<SearchMemoMap>();
+        Trigger(search, searchMemoMap.OnMouseEnter, searchMemoMap.OnMouseExit);
         MakeField("IF", search, false).onValueChanged.AddListener(searchMemoMap.OnValueChange);
-        Path(search, "Scroll View", "Viewport", "Content");
+        Path(search, "Scroll View", "Viewport", "Content").AddComponent<VerticalLayoutGroup>();
 
-        GameObject notification = Make("Notification", window);
+        GameObject notification = Panel("Notification", window);
         NotificationManager notificationManager = notification.AddComponent<NotificationManager>();
-        Path(notification, "Scroll View", "Viewport", "Content");
+        Path(notification, "Scroll View", "Viewport", "Content").AddComponent<VerticalLayoutGroup>();
         MakeButton("Close", notification, notificationManager.Close);
         notification.SetActive(false);
 
-        GameObject trash = Make("Trash", window);
+        GameObject trash = Panel("Trash", window);
         TrashManager trashManager = trash.AddComponent<TrashManager>();
         GameObject trashContent = Path(trash, "Scroll View", "Viewport", "Content");
+        trashContent.AddComponent<VerticalLayoutGroup>();
         TrashAllSelect allSelect = trashContent.AddComponent<TrashAllSelect>();
         TrashDelete trashDelete = trashContent.AddComponent<TrashDelete>();
         allSelect.toggle = Make("AllSelect", trash).AddComponent<Toggle>();
@@ -314,6 +332,16 @@ public static class MainScene
         return window;
     }
 
+    /// <summary>
+    /// A list panel on the right, below the tabs.
+    /// </summary>
+    static GameObject Panel(string name, GameObject window)
+    {
+        GameObject panel = Make(name, window, 400);
+        panel.GetComponent<RectTransform>().anchoredPosition = new Vector2(880, -64);
+        return panel;
+    }
+
     static GameObject BuildMemoWindow(GameObject prefabs)
     {
         GameObject window = Make("MemoWindow", prefabs);
@@ -322,10 +350,12 @@ public static class MainScene
         OpenFile openFile = window.AddComponent<OpenFile>();
         openFile.extension = "txt";
         window.AddComponent<IFScrollMove>().LineHeight = 20;
-        FitHeightIF fit = MakeField("InputField", window).gameObject.AddComponent<FitHeightIF>();
+        InputField field = MakeField("InputField", window);
+        FitHeightIF fit = field.gameObject.AddComponent<FitHeightIF>();
         fit.minWindowSize = true;
         fit.lineHeight = 20;
-        fit.targetRT = fit.GetComponent<RectTransform>();
+        fit.targetRT = window.GetComponent<RectTransform>();
+        field.onValueChanged.AddListener(fit.TextUpdate);
         MakeField("VirInputField", window, false);
         GameObject header = Make("Header", window);
         MakeButton("Save", header, memoSave.Save);
@@ -348,7 +378,7 @@ public static class MainScene
         MakeText("Label", calculator);
         MakeText("Result", calculator);
         GameObject reminder = Make("Reminder", element);
-        MakeText("Text", reminder);
+        Make("Text", reminder).AddComponent<Text>();
         Make("Image", reminder).AddComponent<Image>();
         dataManager.inElementObj = element;
 
@@ -370,12 +400,12 @@ public static class MainScene
         addLink.AddComponent<AddLinkManager>();
         dataManager.inAddLinkObj = addLink;
 
-        NotiElementManager notiElementManager = Make("NotificationElement", prefabs).AddComponent<NotiElementManager>();
+        NotiElementManager notiElementManager = Row("NotificationElement", prefabs, 400).AddComponent<NotiElementManager>();
         notiElementManager.gameObject.AddComponent<Button>().onClick.AddListener(notiElementManager.JampTarget);
         MakeText("Text", Make("TextMask", notiElementManager.gameObject));
         dataManager.inNotificationElementObj = notiElementManager.gameObject;
 
-        GameObject trashElement = Make("TrashElement", prefabs);
+        GameObject trashElement = Row("TrashElement", prefabs, 400);
         TrashElementManager trashElementManager = trashElement.AddComponent<TrashElementManager>();
         Trigger(trashElement, trashElementManager.OnPointerEnter, trashElementManager.OnPointerExit);
         Make("Toggle", trashElement).AddComponent<Toggle>().onValueChanged.AddListener(trashElementManager.OnValueChange);
@@ -385,12 +415,12 @@ public static class MainScene
         MakeButton("Delete", trashElement, trashElementManager.Delete);
         dataManager.inTrashElementObj = trashElement;
 
-        SearchElementManager searchElementManager = Make("SearchElement", prefabs).AddComponent<SearchElementManager>();
+        SearchElementManager searchElementManager = Row("SearchElement", prefabs, 400).AddComponent<SearchElementManager>();
         searchElementManager.gameObject.AddComponent<Button>().onClick.AddListener(searchElementManager.OnClicked);
         MakeText("Text", Make("Mask", searchElementManager.gameObject));
         dataManager.inSearchElementObj = searchElementManager.gameObject;
 
-        GameObject editorListItem = Make("EditorListItem", prefabs);
+        GameObject editorListItem = Row("EditorListItem", prefabs, 300);
         DeleteList deleteList = editorListItem.AddComponent<DeleteList>();
         SiblingChanger siblingChanger = editorListItem.AddComponent<SiblingChanger>();
         siblingChanger.direction = SiblingChanger.Direction.bottom;

@@ -227,6 +227,9 @@ namespace UnityEngine
             DG.Tweening.Tweener.StepAll();
             Resume(false);
             StartPending();
+            foreach (var g in All().Where(x => x.activeInHierarchy).ToList())
+                foreach (var layout in g.components.OfType<UI.HorizontalOrVerticalLayoutGroup>().ToList())
+                    if (layout.enabled) layout.Place();
             Resume(true);
             foreach (var o in toDestroy.ToList())
             {

@@ -181,6 +181,38 @@ namespace UnityEngine.UI
         public float scaleFactor = 1;
     }
 
+    /// <summary>
+    /// Places the active children one after another from the top-left corner by their sizes, once
+    /// a frame, as Unity's layout does before it draws.
+    /// </summary>
+    public abstract class HorizontalOrVerticalLayoutGroup : MonoBehaviour
+    {
+        internal abstract bool vertical { get; }
+
+        internal void Place()
+        {
+            float at = 0;
+            foreach (RectTransform child in transform)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                Vector2 size = child.sizeDelta;
+                child.anchoredPosition = vertical ? new Vector2(child.pivot.x * size.x, -at - (1 - child.pivot.y) * size.y)
+                    : new Vector2(at + child.pivot.x * size.x, -(1 - child.pivot.y) * size.y);
+                at += vertical ? size.y : size.x;
+            }
+        }
+    }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        internal override bool vertical => false;
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        internal override bool vertical => true;
+    }
+
     public static class LayoutRebuilder
     {
         public static void MarkLayoutForRebuild(RectTransform rect) { }

@@ -68,7 +68,7 @@ public class FaultTests
         Run("click Canvas/TopTab/Tab 0/closeButton", "frames 2", "click " + Dialog + "/Form/ButtonContent/YESButton", "frames 2");
         SavePath(Dir, "hidden.mmsd");
         Assert.True(File.Exists(Path.Combine(Dir, "hidden.mmsd")));
-        Run("mouse 190 700", "press 0", "mouse -20 700", "release 0");
+        Run("mouse 390 700", "press 0", "mouse -20 700", "release 0");
         Run("click Canvas/TopTab/#0/closeButton", "frames 2", "click " + Dialog + "/Form/ButtonContent/NOButton", "frames 3");
         Assert.Throws<System.ArgumentException>(() => Find(Memo));
         Assert.True(Find(Map).activeSelf);

@@ -42,12 +42,12 @@ public class JobTests
     public void Job03_SwitchAndReorderTabs()
     {
         Start();
-        Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2");
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2");
         Run("click Canvas/TopTab/Tab 0");
         Assert.True(Find(Map).activeSelf);
         Assert.False(Find(Memo).activeSelf);
-        Run("mouse 190 700", "press 0", "mouse -20 700", "release 0");
-        Assert.Equal(0, Find("Canvas/TopTab/Tab 1").transform.GetSiblingIndex());
+        Run("mouse 300 700", "press 0", "mouse 520 700", "release 0");
+        Assert.Equal(2, Find("Canvas/TopTab/Tab 1").transform.GetSiblingIndex());
     }
 
     [Fact]
@@ -85,14 +85,15 @@ public class JobTests
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         DoubleClick(400, 300);
-        Run("type " + Editor + "/Title = Groceries", "type " + Editor + "/Body = for Sunday",
+        Run("type " + Editor + "/Title = Groceries", "type " + Editor + "/Body = for\\nSunday",
             "click " + Editor + "/List/ListAdd", "frames 2", "click " + Editor + "/List/ListAdd", "frames 2", "click " + Editor + "/List/ListAdd", "frames 2",
             "type " + Editor + "/List/#0/ListTitle = milk", "type " + Editor + "/List/#1/ListTitle = eggs", "type " + Editor + "/List/#2/ListTitle = tea",
             "click " + Editor + "/List/#1/Toggle", "click " + Editor + "/List/#2/Close", "frames 2");
-        Get<EventTriggerCustom>(Editor + "/List/#0").OnPointerEnter(null);
-        Run("mouse 100 300", "press 0", "mouse 100 250", "release 0");
+        Assert.Equal(3 * 20, Get<RectTransform>(Editor + "/Body").sizeDelta.y);
+        Run("mouse 100 705", "press 0", "mouse 100 670", "release 0");
         Run("click Canvas/EditorWindows/ElementEditor/Form/Complete", "frames 2");
-        Assert.Equal("for Sunday", Text(Content + "/#0/Body"));
+        Assert.Equal("for\nSunday", Text(Content + "/#0/Body"));
+        Assert.Equal(DataManager.whiteTheme.textColor, Get<Text>(Content + "/#0/Title").color);
         Assert.Equal(new[] { "eggs:True", "milk:False" }, Cards()[0].transform.Find("List").Cast<Transform>()
             .Select(t => t.Find("Label").GetComponent<Text>().text + ":" + t.Find("Toggle").GetComponent<Toggle>().isOn));
         DoubleClick(700, 300);
@@ -302,6 +303,8 @@ public class JobTests
         Run("type " + Map + "/Search/IF = milk", "frames 2");
         const string results = Map + "/Search/Scroll View/Viewport/Content";
         Assert.Equal(new[] { "3: milk tea", "1: milk" }, Find(results).transform.Cast<Transform>().Select(t => t.Find("Mask").Find("Text").GetComponent<Text>().text));
+        Run("mouse 1000 641", "deselect", "frames 5");
+        Assert.True(Find(Map + "/Search/Scroll View").activeSelf);
         AssertClickMovesViewToFarCard(results + "/#0");
     }
 
@@ -315,10 +318,7 @@ public class JobTests
         Run("click " + Map + "/Trash/AllSelect");
         Assert.All(Find(rows).transform.Cast<Transform>(), t => Assert.True(t.Find("Toggle").GetComponent<Toggle>().isOn));
         Run("click " + Map + "/Trash/AllSelect");
-        Get<EventTriggerCustom>(rows + "/#0").OnPointerEnter(null);
-        Run("click " + rows + "/#0/Toggle");
-        Get<EventTriggerCustom>(rows + "/#2").OnPointerEnter(null);
-        Run("hold LeftShift", "click " + rows + "/#2/Toggle", "free LeftShift");
+        Run("mouse 1000 641", "click " + rows + "/#0/Toggle", "mouse 1000 581", "hold LeftShift", "click " + rows + "/#2/Toggle", "free LeftShift");
         Assert.True(Get<Toggle>(rows + "/#1/Toggle").isOn);
         Run("click " + rows + "/#1/Toggle", "click " + Map + "/Trash/Delete", "frames 2");
         Assert.Equal("B", Get<TrashData>(Map).trashElement.Single().title);
@@ -399,11 +399,12 @@ public class JobTests
     public void Job23_MemoFollowsCaretAndFitsText()
     {
         Start();
-        Run("click Canvas/Windows/Start/NewMemo", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/Tab 0");
+        Run("click Canvas/Windows/Start/NewMemo", "frames 2", "type " + Memo + "/InputField = 1\\n2\\n3\\n4\\n5");
+        Assert.Equal(6 * 20, Get<RectTransform>(Memo + "/InputField").sizeDelta.y);
+        Assert.Equal(720 - 64 - 10, Get<RectTransform>(Memo).sizeDelta.y);
         string text = string.Join("\n", Enumerable.Range(1, 40));
         Run("type " + Memo + "/InputField = " + text.Replace("\n", "\\n"));
         Assert.Equal(40 * 20 - 20, Get<RectTransform>(Memo).anchoredPosition.y);
-        Run("click Canvas/TopTab/Tab 1", "click Canvas/TopTab/Tab 0", "frames 4");
         Assert.Equal(41 * 20, Get<RectTransform>(Memo + "/InputField").sizeDelta.y);
     }
 

@@ -62,7 +62,7 @@ public class RuleTests
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2");
-        Run("mouse 10 700", "press 0", "mouse 600 700", "release 0");
+        Run("mouse 210 700", "press 0", "mouse 600 700", "release 0");
         Assert.Equal(1, Find("Canvas/TopTab/Tab 1").transform.GetSiblingIndex());
     }
 
@@ -131,10 +131,7 @@ public class RuleTests
         Start();
         TrashOfThree();
         const string rows = Map + "/Trash/Scroll View/Viewport/Content";
-        Get<EventTriggerCustom>(rows + "/#2").OnPointerEnter(null);
-        Run("click " + rows + "/#2/Toggle");
-        Get<EventTriggerCustom>(rows + "/#0").OnPointerEnter(null);
-        Run("hold LeftShift", "click " + rows + "/#0/Toggle", "free LeftShift");
+        Run("mouse 1000 581", "click " + rows + "/#2/Toggle", "mouse 1000 641", "hold LeftShift", "click " + rows + "/#0/Toggle", "free LeftShift");
         Assert.All(Find(rows).transform.Cast<Transform>(), t => Assert.True(t.Find("Toggle").GetComponent<Toggle>().isOn));
     }
 
