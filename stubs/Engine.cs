@@ -153,7 +153,7 @@ namespace UnityEngine
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static void Send(object target, string message, params object[] args)
+        internal static void Send(object target, string message)
         {
             var key = (target.GetType(), message);
             if (!methods.TryGetValue(key, out MethodInfo m))
@@ -165,7 +165,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                m.Invoke(target, args);
+                m.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {

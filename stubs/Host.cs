@@ -33,7 +33,7 @@ namespace UnityEngine
             string[] args = rest.Trim().Split(' ');
             int eq = rest.IndexOf(" =");
             string path = (eq < 0 ? rest : rest.Substring(0, eq)).Trim();
-            string value = eq < 0 ? "" : rest.Substring(eq + (rest.Length > eq + 2 ? 3 : 2)).Replace("\\n", "\n");
+            string value = eq < 0 ? "" : rest.Substring(eq + (rest.Length > eq + 2 && rest[eq + 2] == ' ' ? 3 : 2)).Replace("\\n", "\n");
             EventSystem es = EventSystem.current;
             switch (words[0])
             {

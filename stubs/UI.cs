@@ -76,45 +76,45 @@ namespace UnityEngine.UI
 
     public class InputField : MonoBehaviour
     {
-        [SerializeField] string m_Text = "";
+        [SerializeField] string content = "";
         int caret;
         public UnityEvent onValueChanged = new UnityEvent();
         public UnityEvent onEndEdit = new UnityEvent();
 
         public string text
         {
-            get { return m_Text; }
+            get { return content; }
             set
             {
                 value = value ?? "";
-                if (value == m_Text) return;
-                m_Text = value;
+                if (value == content) return;
+                content = value;
                 onValueChanged.Invoke();
             }
         }
 
         public int caretPosition
         {
-            get { return Math.Min(caret, m_Text.Length); }
-            set { caret = Math.Max(0, Math.Min(value, m_Text.Length)); }
+            get { return Math.Min(caret, content.Length); }
+            set { caret = Math.Max(0, Math.Min(value, content.Length)); }
         }
 
-        public Text textComponent => new Text() { text = m_Text };
+        public Text textComponent => new Text() { text = content };
     }
 
     public class Toggle : MonoBehaviour
     {
-        [SerializeField] bool m_IsOn;
+        [SerializeField] bool on;
         public ToggleGroup group;
         public UnityEvent onValueChanged = new UnityEvent();
 
         public bool isOn
         {
-            get { return m_IsOn; }
+            get { return on; }
             set
             {
-                if (value == m_IsOn) return;
-                m_IsOn = value;
+                if (value == on) return;
+                on = value;
                 if (value && group)
                 {
                     foreach (var other in Engine.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Toggle>()).ToList())
@@ -134,19 +134,19 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        [SerializeField] float m_Value;
+        [SerializeField] float current;
         public float minValue;
         public float maxValue = 1;
         public UnityEvent onValueChanged = new UnityEvent();
 
         public float value
         {
-            get { return m_Value; }
+            get { return current; }
             set
             {
                 value = Math.Max(minValue, Math.Min(maxValue, value));
-                if (value == m_Value) return;
-                m_Value = value;
+                if (value == current) return;
+                current = value;
                 onValueChanged.Invoke();
             }
         }
@@ -154,16 +154,16 @@ namespace UnityEngine.UI
 
     public class Dropdown : MonoBehaviour
     {
-        [SerializeField] int m_Value;
+        [SerializeField] int current;
         public UnityEvent onValueChanged = new UnityEvent();
 
         public int value
         {
-            get { return m_Value; }
+            get { return current; }
             set
             {
-                if (value == m_Value) return;
-                m_Value = value;
+                if (value == current) return;
+                current = value;
                 onValueChanged.Invoke();
             }
         }

@@ -89,6 +89,16 @@ static class AppDriver
     }
 
     /// <summary>
+    /// Cards A and B on the open map, linked from A to B.
+    /// </summary>
+    public static void TwoLinkedCards()
+    {
+        GameObject a = Card("A", 400, 300);
+        Card("B", 900, 300);
+        Run(Centre(a), "press 1", "frames 2", "mouse 1000 350", "release 1", "frames 2");
+    }
+
+    /// <summary>
     /// Answers the path editor with a folder and a file name.
     /// </summary>
     public static void SavePath(string folder, string fileName)

@@ -121,10 +121,15 @@ public class JobTests
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         DoubleClick(400, 300);
-        Run("click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = no date", "deselect");
-        Color warning = DataManager.colorDict["warningColor"];
-        Assert.Equal(new Color(warning.r, warning.g, warning.b, 0.3f), Get<Image>(Editor + "/Footer/SetTime").color);
-        Assert.True(DateTime.Parse(Text(Editor + "/Footer/SetTime")) > DateTime.Now.AddMinutes(-1));
+        string setTime = Editor + "/Footer/SetTime";
+        Run("click " + Editor + "/Footer/ReminderEnable", "type " + setTime + " = " + DateTime.Now.AddDays(1).ToString("F"), "deselect");
+        Color element = DataManager.colorDict["elementColor"], warning = DataManager.colorDict["warningColor"];
+        Assert.Equal(new Color(element.r, element.g, element.b, 0.3f), Get<Image>(setTime).color);
+        Run("type " + setTime + " = " + DateTime.Now.AddDays(-1).ToString("F"), "deselect");
+        Assert.Equal(new Color(warning.r, warning.g, warning.b, 0.3f), Get<Image>(setTime).color);
+        Assert.True(DateTime.Parse(Text(setTime)) > DateTime.Now.AddMinutes(-1));
+        Run("type " + setTime + " = no date", "deselect");
+        Assert.True(DateTime.Parse(Text(setTime)) > DateTime.Now.AddMinutes(-1));
         Run("type " + Editor + "/Title = Call", "click Canvas/EditorWindows/ElementEditor/Form/Complete", "frames 2");
         Assert.Equal(warning, Get<Image>(Content + "/#0/Reminder/Image").color);
         Assert.Equal(warning, Get<Text>(Content + "/#0/Reminder/Text").color);
@@ -177,6 +182,10 @@ public class JobTests
         Vector3 middle = linkRT.position;
         Run($"mouse {middle.x} {middle.y}", "key Delete", "frames 2");
         Assert.False(link);
+        Run(Centre(a), "press 1", "frames 2", Centre(b), "release 1", "frames 2");
+        link = Get<LinkManager>(Content + "/#0");
+        DoubleClick(middle.x, middle.y);
+        Assert.False(link);
         Run(Centre(a), "press 1", "frames 2", "mouse 700 150", "release 1", "frames 2");
         Assert.Equal(3, Cards().Count);
         Assert.True(Find("Canvas/EditorWindows/ElementEditor").activeSelf);
@@ -210,9 +219,7 @@ public class JobTests
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
-        GameObject a = Card("A", 400, 300);
-        Card("B", 900, 300);
-        Run(Centre(a), "press 1", "frames 2", "mouse 1000 350", "release 1", "frames 2");
+        TwoLinkedCards();
         Run("click " + Map + "/Header/Save", "frames 2");
         SavePath(Dir, "two.mmsd");
         Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/Open", "frames 2");
@@ -223,7 +230,6 @@ public class JobTests
         LinkManager link = content.Cast<Transform>().Single(t => t.tag == "Link").GetComponent<LinkManager>();
         Assert.Equal("A", link.target1.Find("Title").GetComponent<Text>().text);
         Assert.Equal("two.mmsd", Text("Canvas/TopTab/Tab 1/maskObj/Label"));
-        Run("click Canvas/Windows/#2/Scroll View/Viewport/Scaler/Content/#0", "frames 1");
         File.WriteAllText(Path.Combine(Dir, "note.md"), "plain");
         Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/Open", "frames 2");
         SavePath(Dir, "note.md");
@@ -249,9 +255,7 @@ public class JobTests
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
-        GameObject a = Card("A", 400, 300);
-        Card("B", 900, 300);
-        Run(Centre(a), "press 1", "frames 2", "mouse 1000 350", "release 1", "frames 2");
+        TwoLinkedCards();
         const string form = "Canvas/EditorWindows/SettingEditor/Form";
         const string content = form + "/Scroll View/Viewport/Content";
         Run("click " + Map + "/Header/Setting", "frames 2");
@@ -279,7 +283,7 @@ public class JobTests
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         string later = DateTime.Now.AddDays(2).AddMinutes(1).ToString("F");
         GameObject laterCard = Card("Later", 900, 300, "click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = " + later, "deselect");
-        Card("Past", 400, 300, "click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = 2000", "deselect");
+        Card("Past", 400, 300, "click " + Editor + "/Footer/ReminderEnable", "type " + Editor + "/Footer/SetTime = " + DateTime.Now.AddDays(-1).ToString("F"), "deselect");
         Card("None", 400, 100);
         Far(laterCard);
         Run("wait 16");
@@ -296,7 +300,7 @@ public class JobTests
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
-        Card("tea", 400, 100);
+        Card("cocoa", 400, 100);
         Card("milk", 400, 300);
         GameObject both = Card("milk tea", 900, 300, "type " + Editor + "/Body = milk", "click " + Editor + "/List/ListAdd", "frames 2", "type " + Editor + "/List/#0/ListTitle = milk");
         Far(both);
@@ -306,6 +310,10 @@ public class JobTests
         Run("mouse 1000 641", "deselect", "frames 5");
         Assert.True(Find(Map + "/Search/Scroll View").activeSelf);
         AssertClickMovesViewToFarCard(results + "/#0");
+        Run("type " + Map + "/Search/IF = cocoa", "frames 2");
+        float far = Get<RectTransform>(Content).anchoredPosition.x;
+        Run("key N", "frames 60");
+        Assert.True(Get<RectTransform>(Content).anchoredPosition.x > far + 1000);
     }
 
     [Fact]

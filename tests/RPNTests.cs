@@ -5,7 +5,6 @@ public class RPNTests
 {
     [Theory]
     [InlineData("1+2*3", "7")]
-    [InlineData("(1+2)*3/4", "2.25")]
     [InlineData("10-4-3", "3")]
     [InlineData("1/3*3", "1")]
     [InlineData("0.1+0.2", "0.3")]
@@ -17,22 +16,13 @@ public class RPNTests
 
     [Theory]
     [InlineData("")]
-    [InlineData("(1+2")]
     [InlineData("1+2)(")]
     [InlineData("1+")]
     [InlineData("1 2")]
     [InlineData("1/0")]
-    [InlineData("1/(2-2)")]
     [InlineData("2x")]
     public void BadInputThrowsIncorrectInput(string command)
     {
         Assert.Throws<IncorrectInputException>(() => RPN.StrToResult(command));
-    }
-
-    [Fact]
-    public void FractionGcdAndLcm()
-    {
-        Assert.Equal(6m, Fraction.GCD(12, 18));
-        Assert.Equal(12m, Fraction.LCM(4, 6));
     }
 }

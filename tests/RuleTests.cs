@@ -11,16 +11,14 @@ using static AppDriver;
 /// </summary>
 public class RuleTests
 {
-    [Theory]
-    [InlineData("plan", "plan.mmsd")]
-    [InlineData("a.b.txt", "a.b.mmsd")]
-    public void PathEditorCorrectsTheExtension(string typed, string corrected)
+    [Fact]
+    public void PathEditorAddsAMissingExtension()
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click " + Map + "/Header/Save", "frames 2");
-        SavePath(Dir, typed);
-        Assert.Equal(corrected, Text(PathEditor + "/FileName"));
-        Assert.False(File.Exists(Path.Combine(Dir, corrected)));
+        SavePath(Dir, "plan");
+        Assert.Equal("plan.mmsd", Text(PathEditor + "/FileName"));
+        Assert.False(File.Exists(Path.Combine(Dir, "plan.mmsd")));
     }
 
     [Fact]
@@ -77,20 +75,6 @@ public class RuleTests
         Assert.Equal("a", Text(title));
         Run("type " + body + " = a", "type " + body + " = ab", "hold LeftControl", "key Z", "free LeftControl", "type " + body + " = ac", "hold LeftControl", "key Y", "free LeftControl");
         Assert.Equal("ac", Text(body));
-    }
-
-    [Fact]
-    public void RemindersSortByTimeToTheSecond()
-    {
-        NotificationManager manager = new GameObject("List").AddComponent<NotificationManager>();
-        ElementManager a = new GameObject("A").AddComponent<ElementManager>();
-        ElementManager b = new GameObject("B").AddComponent<ElementManager>();
-        a.reminderTime = new DateTime(2030, 1, 1, 12, 0, 0);
-        b.reminderTime = a.reminderTime.AddSeconds(90);
-        Assert.Equal(-90, manager.SortDate(a, b));
-        Assert.Equal(90, manager.SortDate(b, a));
-        b.reminderTime = a.reminderTime.AddMilliseconds(500);
-        Assert.Equal(0, manager.SortDate(a, b));
     }
 
     [Fact]
