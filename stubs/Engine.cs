@@ -228,7 +228,7 @@ namespace UnityEngine
             Resume(false);
             StartPending();
             foreach (var g in All().Where(x => x.activeInHierarchy).ToList())
-                foreach (var layout in g.components.OfType<UI.HorizontalOrVerticalLayoutGroup>().ToList())
+                foreach (var layout in g.components.OfType<UI.HorizontalOrVerticalLayoutGroup>())
                     if (layout.enabled) layout.Place();
             Resume(true);
             foreach (var o in toDestroy.ToList())
