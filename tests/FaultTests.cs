@@ -25,27 +25,29 @@ public class FaultTests
     public void CancellingOverwriteKeepsNotesShownAndAFailedWriteLeavesTabUnsaved()
     {
         Start();
-        File.WriteAllText(Path.Combine(Dir, "taken.mmsd"), "old");
-        File.WriteAllText(Path.Combine(Dir, "taken.txt"), "old");
-        string missing = Path.Combine(Dir, "missing");
-        Run("click Canvas/Windows/Start/NewMindMap", "frames 2", "click " + Map + "/Header/Save", "frames 2");
-        SavePath(Dir, "taken.mmsd");
+        Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        CancelOverwriteThenFailWrite(Map, Content, "taken.mmsd", "Canvas/TopTab/Tab 0/maskObj/Label", "メモマップ*");
+        Run("click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2");
+        CancelOverwriteThenFailWrite(Memo, Memo, "taken.txt", "Canvas/TopTab/Tab 1/maskObj/Label", "メモ帳*");
+    }
+
+    /// <summary>
+    /// Declines to overwrite an existing file, checks that the next Save asks again, then saves to
+    /// a folder that doesn't exist.
+    /// </summary>
+    static void CancelOverwriteThenFailWrite(string window, string shown, string fileName, string label, string unsaved)
+    {
+        File.WriteAllText(Path.Combine(Dir, fileName), "old");
+        Run("click " + window + "/Header/Save", "frames 2");
+        SavePath(Dir, fileName);
         Run("click " + Dialog + "/Form/ButtonContent/CancelButton", "frames 2");
-        Assert.True(Find(Content).activeSelf);
-        Run("click " + Map + "/Header/Save", "frames 2");
+        Assert.True(Find(shown).activeSelf);
+        Run("click " + window + "/Header/Save", "frames 2");
         Assert.True(Find(PathEditor).activeInHierarchy);
-        SavePath(missing, "taken.mmsd");
-        Assert.Equal("メモマップ*", Text("Canvas/TopTab/Tab 0/maskObj/Label"));
-        Run("click " + PathEditor + "/Cancel", "click Canvas/TopTab/AddTab", "click Canvas/Windows/Start/NewMemo", "frames 2", "click " + Memo + "/Header/Save", "frames 2");
-        SavePath(Dir, "taken.txt");
-        Run("click " + Dialog + "/Form/ButtonContent/CancelButton", "frames 2");
-        Assert.True(Find(Memo).activeSelf);
-        Run("click " + Memo + "/Header/Save", "frames 2");
-        Assert.True(Find(PathEditor).activeInHierarchy);
-        SavePath(missing, "taken.txt");
-        Assert.Equal("メモ帳*", Text("Canvas/TopTab/Tab 1/maskObj/Label"));
-        Assert.Equal("old", File.ReadAllText(Path.Combine(Dir, "taken.mmsd")));
-        Assert.Equal("old", File.ReadAllText(Path.Combine(Dir, "taken.txt")));
+        SavePath(Path.Combine(Dir, "missing"), fileName);
+        Assert.Equal(unsaved, Text(label));
+        Assert.Equal("old", File.ReadAllText(Path.Combine(Dir, fileName)));
+        Run("click " + PathEditor + "/Cancel");
     }
 
     [Fact]
