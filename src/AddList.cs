@@ -19,7 +19,7 @@ public class AddList : MonoBehaviourCustom {
 	}
 
     /// <summary>
-    /// Adds a checklist item just before the last two children, which stay at the end.
+    /// Adds a checklist item just before the last child (ListAdd), which stays at the end.
     /// </summary>
     public void AddListItem()
     {

@@ -244,6 +244,7 @@ public class ElementEditorManager : MonoBehaviourCustom {
         // with the warning colour.
         if (!DateTime.TryParse(reminderIF.text,out reminderTime))
         {
+            reminderTime = DateTime.Now;
             reminderIF.text = DateTime.Now.ToString("F");
             reminderIFIMG.color = warning;
             return;
@@ -251,6 +252,7 @@ public class ElementEditorManager : MonoBehaviourCustom {
 
         if (reminderTime < DateTime.Now)
         {
+            reminderTime = DateTime.Now;
             reminderIF.text = DateTime.Now.ToString("F");
             reminderIFIMG.color = warning;
             return;

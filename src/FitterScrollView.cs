@@ -59,7 +59,7 @@ public class FitterScrollView : MonoBehaviourCustom
         {
             //自身初期化
             thisRT = GetComponent<RectTransform>();
-            // With no Element children the bounds stay infinite.
+            // With no Element children the bounds are taken as zero.
             float maxX = float.NegativeInfinity, minX = float.PositiveInfinity, minY = float.PositiveInfinity, maxY = float.NegativeInfinity;
 
             //子要素を取得
@@ -93,6 +93,11 @@ public class FitterScrollView : MonoBehaviourCustom
                         maxY = childTop;
                     }
                 }
+            }
+
+            if (float.IsInfinity(maxX))
+            {
+                maxX = 0; minX = 0; minY = 0; maxY = 0;
             }
 
             //差が出る時更新

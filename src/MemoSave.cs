@@ -35,6 +35,7 @@ public class MemoSave : MonoBehaviourCustom
 					// The dialog result is not checked, so after a cancel FileName is empty, and
 					// the resulting exception is caught and falls back to the path editor.
 					saveFileDialog.ShowDialog();
+					saveFileDialog.Dispose();
                     
                     Pathd pathd = Fullpath2PathFile(saveFileDialog.FileName);
                     SaveAt(pathd);

@@ -30,6 +30,7 @@ public class MindMapSave : MonoBehaviourCustom
 					saveFileDialog.AddExtension = true;
 					saveFileDialog.Filter = "MMSDファイル(*.mmsd)|*.mmsd";
 					saveFileDialog.ShowDialog();
+					saveFileDialog.Dispose();
 
                     Pathd pathd = Fullpath2PathFile(saveFileDialog.FileName);
                     SaveAt(pathd);

@@ -44,7 +44,7 @@ public class NotiElementManager : MonoBehaviourCustom
         // The target content offset comes from half the screen size minus the card's position and
         // half its size.
         Vector2 pos = new Vector2(Screen.width, -Screen.height + 60) / 2 - targetElement.position - new Vector2(targetElement.sizeDelta.x, -targetElement.sizeDelta.y) / 2;
-        float length = Vector2.Distance(pos, contentRT.position);
+        float length = Vector2.Distance(pos, contentRT.anchoredPosition);
         // Duration grows with distance and with GlobalData.moveSpeed as a percentage, capped at
         // maxWarpTime.
         float easeTime = DataManager.warpSpeed * length * GlobalData.moveSpeed / 100;

@@ -34,8 +34,8 @@ public class NotificationManager : MonoBehaviourCustom
             //通知のオンがある要素をまとめる
             contentsTrans = transform.parent.Find("Scroll View").Find("Viewport").Find("Scaler").Find("Content");
             notiContentsTrans = transform.Find("Scroll View").Find("Viewport").Find("Content");
-            // With an empty map nothing is rebuilt, so any old entries stay in the list.
-            if (contentsTrans.childCount > 0)
+            // With an empty map and an empty list there is nothing to rebuild.
+            if (contentsTrans.childCount > 0 || notiContentsTrans.childCount > 0)
             {
                 foreach (Transform child in contentsTrans)
                 {

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class SaveMark : MonoBehaviour
 {
-    Image unsaveImg;
-    Image closeImg;
+    public Image unsaveImg;
+    public Image closeImg;
 
     bool mouseOver;
 

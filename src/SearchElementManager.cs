@@ -32,8 +32,8 @@ public class SearchElementManager : MonoBehaviourCustom
     // Update is called once per frame
     void Update()
     {
-        // Pressing N triggers the jump on every result row at once.
-        if (Input.GetKeyDown(KeyCode.N))
+        // Pressing N, while no field takes the typing, jumps to the top result.
+        if (Input.GetKeyDown(KeyCode.N) && transform.GetSiblingIndex() == 0 && UnityEngine.EventSystems.EventSystem.current?.currentSelectedGameObject?.GetComponent<InputField>() == null)
         {
             OnClicked();
         }
@@ -46,7 +46,7 @@ public class SearchElementManager : MonoBehaviourCustom
         // its size.
         Vector2 targetPos = new Vector2(Screen.width, -Screen.height + 60) / 2 - targetElement.position - new Vector2(targetElement.sizeDelta.x, -targetElement.sizeDelta.y) / 2;
 
-        float distance = Vector2.Distance(targetPos, contentRT.position);
+        float distance = Vector2.Distance(targetPos, contentRT.anchoredPosition);
         // Duration grows with the distance to travel, up to maxWarpTime.
         float duration = DataManager.warpSpeed * distance * GlobalData.moveSpeed / 100;
         if (duration > DataManager.maxWarpTime)

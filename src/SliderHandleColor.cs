@@ -74,6 +74,7 @@ public class SliderHandleColor : MonoBehaviourCustom
             });
         }));
         // This runs before the handle colours, which are only applied at frame end.
+        scrollRect = GetComponent<ScrollRect>();
         scrollRect.scrollSensitivity = GlobalData.scrollSensitivity;
     }
 }

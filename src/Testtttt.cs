@@ -26,6 +26,7 @@ public class Testtttt : MonoBehaviour
         OpenFileDialog OpenSavedDlg = new OpenFileDialog();
         OpenSavedDlg.ShowDialog();
         string muE = OpenSavedDlg.FileName;
+        OpenSavedDlg.Dispose();
         // Cancelling the dialog leaves FileName empty, so nothing is logged.
         if (string.IsNullOrEmpty(muE))
         {

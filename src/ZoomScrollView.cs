@@ -28,10 +28,10 @@ public class ZoomScrollView : MonoBehaviour
     public void ZoomIn()
     {
         // Each step doubles the zoom, with 1 as the maximum.
-        scalerRT.localScale *= 2;
+        scalerRT.localScale = new Vector3(scalerRT.localScale.x * 2, scalerRT.localScale.y * 2, 1);
         if (scalerRT.localScale.x > 1)
         {
-            scalerRT.localScale = new Vector2(1, 1);
+            scalerRT.localScale = new Vector3(1, 1, 1);
         }
         windowDataManager.scale = scalerRT.localScale.x;
         fitterScrollView.UpdateSize();
@@ -39,10 +39,10 @@ public class ZoomScrollView : MonoBehaviour
 
     public void ZoomOut()
     {
-        scalerRT.localScale /= 2;
+        scalerRT.localScale = new Vector3(scalerRT.localScale.x / 2, scalerRT.localScale.y / 2, 1);
         if (scalerRT.localScale.x <= 0.125f)
         {
-            scalerRT.localScale = new Vector2(0.125f, 0.125f);
+            scalerRT.localScale = new Vector3(0.125f, 0.125f, 1);
         }
         windowDataManager.scale = scalerRT.localScale.x;
         // The content is refit because the minimum screen-sized bounds depend on zoom.

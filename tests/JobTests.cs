@@ -74,9 +74,12 @@ public class JobTests
     {
         Start();
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
+        var log = new StringWriter();
+        Console.SetError(log);
         DoubleClick(400, 300);
         Assert.Single(Cards());
         Assert.True(Find("Canvas/EditorWindows/ElementEditor").activeSelf);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
@@ -310,9 +313,12 @@ public class JobTests
         Run("mouse 1000 641", "deselect", "frames 5");
         Assert.True(Find(Map + "/Search/Scroll View").activeSelf);
         AssertClickMovesViewToFarCard(results + "/#0");
-        Run("type " + Map + "/Search/IF = cocoa", "frames 2");
         float far = Get<RectTransform>(Content).anchoredPosition.x;
         Run("key N", "frames 60");
+        Assert.Equal(far, Get<RectTransform>(Content).anchoredPosition.x);
+        Run("type " + Map + "/Search/IF = cocoa", "frames 2", "key N", "frames 60");
+        Assert.Equal(far, Get<RectTransform>(Content).anchoredPosition.x);
+        Run("deselect", "key N", "frames 60");
         Assert.True(Get<RectTransform>(Content).anchoredPosition.x > far + 1000);
     }
 
@@ -348,6 +354,7 @@ public class JobTests
         Assert.Equal(0.125f, scaler.localScale.x);
         Run("click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "click " + Map + "/Header/ZoomIn", "frames 2");
         Assert.Equal(1f, scaler.localScale.x);
+        Assert.Equal(1f, scaler.localScale.z);
         RectTransform content = Get<RectTransform>(Content);
         float before = content.anchoredPosition.x;
         Run("mouse 600 300", "press 2", "mouse 300 300", "release 2", "frames 1");
