@@ -25,20 +25,20 @@ public class Testtttt : MonoBehaviour
     {
         OpenFileDialog OpenSavedDlg = new OpenFileDialog();
         OpenSavedDlg.ShowDialog();
-        string muE = OpenSavedDlg.FileName;
+        string fullPath = OpenSavedDlg.FileName;
         OpenSavedDlg.Dispose();
         // Cancelling the dialog leaves FileName empty, so nothing is logged.
-        if (string.IsNullOrEmpty(muE))
+        if (string.IsNullOrEmpty(fullPath))
         {
             return;
         }
 
         // Splits on either separator: the last piece is the file name and the rest, less one
         // separator, is the folder. Example: "C:\a\b.txt" logs "C:\a" then "b.txt".
-        string[] muaaE = muE.Split('\\', '/');
-        int me = muaaE[muaaE.Length - 1].Length;
-        Debug.Log(muE.Substring(0, muE.Length - me - 1));
-        Debug.Log(muaaE[muaaE.Length - 1]);
+        string[] pathParts = fullPath.Split('\\', '/');
+        int fileNameLength = pathParts[pathParts.Length - 1].Length;
+        Debug.Log(fullPath.Substring(0, fullPath.Length - fileNameLength - 1));
+        Debug.Log(pathParts[pathParts.Length - 1]);
     }
     public void OpenExistFileV2()
     {
