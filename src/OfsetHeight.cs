@@ -25,9 +25,7 @@ public class OfsetHeight : MonoBehaviour
                 oldScreenSize != new Vector2(Screen.width, Screen.height) ||
                 Time.timeScale == 0)
         {
-            Vector2 tempV2;
-            tempV2 = new Vector2();
-            tempV2 = fromRT.sizeDelta + ofset;
+            Vector2 tempV2 = fromRT.sizeDelta + ofset;
             // Caps each axis at the screen size in scaled units less blankForScreen. Example:
             // width 1800, GlobalData.scale 100 and blank 40 cap the width at 1760.
             if (tempV2.x > Screen.width / GlobalData.scale * 100 - blankForScreen.x)

@@ -39,7 +39,7 @@ public class TabWidth : MonoBehaviourCustom
         float maxWidth = (Screen.width / GlobalData.scale * 100 - DataManager.tabMargin) / (transform.childCount - 1);
         if(transform.Find("AddTab") == null)
         {
-            maxWidth = (Screen.width / GlobalData.scale * 100 - DataManager.tabMargin) / transform.childCount; ;
+            maxWidth = (Screen.width / GlobalData.scale * 100 - DataManager.tabMargin) / transform.childCount;
         }
 
         if (maxWidth > DataManager.maxTabWidth)

@@ -16,7 +16,7 @@ public class ToggleColor : MonoBehaviourCustom
         // later, so it never logs here.
         try{
             StartCoroutine( DelayFlameEnd(()=>{
-                Color offColorCode = DataManager.colorDict[onColor];
+                Color onColorCode = DataManager.colorDict[onColor];
             }));
             
         }catch{
