@@ -48,9 +48,9 @@ public class AddElement : MonoBehaviourCustom
             pointer.position = Input.mousePosition;
             List<RaycastResult> raysastResults = new List<RaycastResult>();
             EventSystem.current.RaycastAll(pointer, raysastResults);
-            // A card is made only when a click comes within 0.3 seconds of the last and exactly
-            // one UI object lies under the pointer. Otherwise the timer restarts.
-            if (lastButtonPressed < 0.3f && raysastResults.Count == 1)
+            // A card is made only when a click comes within the double-click time of the last and
+            // exactly one UI object lies under the pointer. Otherwise the timer restarts.
+            if (lastButtonPressed < DataManager.doubleClickTime && raysastResults.Count == 1)
             {
                 CreateElement(Input.mousePosition);
             }

@@ -19,8 +19,8 @@ public class MindMapSave : MonoBehaviourCustom
 
     public void Save()
     {
-        // The window is four parents up. GetComponentInParent is not used because the comment says
-        // the nearby lookups see child objects.
+        // The window is four parents up. It is reached by parent steps, because a nearer
+        // GetComponent lookup would see child objects.
         TabDataManager tabDataManager = transform.parent.parent.parent.parent.GetComponent<WindowDataManager>().tabDataManager;//隣のgetcomponentだと子オブジェクト見るので。
 		try{
 
