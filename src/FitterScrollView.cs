@@ -59,7 +59,8 @@ public class FitterScrollView : MonoBehaviourCustom
         {
             //自身初期化
             thisRT = GetComponent<RectTransform>();
-            // With no Element children the bounds are taken as zero.
+            // With no Element children nothing is shifted, and the content still takes the
+            // screen-sized minimum below.
             float maxX = float.NegativeInfinity, minX = float.PositiveInfinity, minY = float.PositiveInfinity, maxY = float.NegativeInfinity;
 
             //子要素を取得
@@ -95,7 +96,8 @@ public class FitterScrollView : MonoBehaviourCustom
                 }
             }
 
-            if (float.IsInfinity(maxX))
+            bool noElement = float.IsInfinity(maxX);
+            if (noElement)
             {
                 maxX = 0; minX = 0; minY = 0; maxY = 0;
             }
@@ -104,7 +106,8 @@ public class FitterScrollView : MonoBehaviourCustom
             if (oldMaxX != maxX
                 || oldMinX != minX
                 || oldMinY != minY
-                || oldMaxY != maxY)
+                || oldMaxY != maxY
+                || noElement)
             {
                 //子要素の位置調整
                 for (int i = 0; i < transform.childCount; i++)

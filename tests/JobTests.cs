@@ -76,8 +76,12 @@ public class JobTests
         Run("click Canvas/Windows/Start/NewMindMap", "frames 2");
         var log = new StringWriter();
         Console.SetError(log);
+        Run("mouse 640 360", "press 0", "release 0", "frames 20");
         DoubleClick(400, 300);
-        Assert.Single(Cards());
+        GameObject card = Assert.Single(Cards());
+        Assert.Equal("mouse 400 300", Centre(card));
+        Run("frames 1");
+        Assert.Equal("mouse 400 300", Centre(card));
         Assert.True(Find("Canvas/EditorWindows/ElementEditor").activeSelf);
         Assert.DoesNotContain("Exception", log.ToString());
     }
